@@ -1,6 +1,8 @@
 using BepInEx;
 using UnityEngine;
+using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace JBLMod
 {
@@ -10,6 +12,32 @@ namespace JBLMod
         private void Awake()
         {
             Logger.LogInfo("¡El Mod JBL Multi-Canción de Teldaza está listo!");
+
+            // Creamos el altavoz: un cubo (aún sin modelo) que sobrevive a los cambios de escena
+            GameObject speaker = GameObject.CreatePrimitive(PrimitiveType.Cube);
+            speaker.name = "JBL Speaker";
+            DontDestroyOnLoad(speaker);
+            speaker.AddComponent<AudioSource>();
+            JBLSpeaker jbl = speaker.AddComponent<JBLSpeaker>();
+
+            // Cada .wav de la carpeta de plugins es una canción, en orden de nombre
+            string[] files = Directory.GetFiles(Paths.PluginPath, "*.wav", SearchOption.AllDirectories);
+            Array.Sort(files);
+            foreach (string file in files)
+            {
+                // WAV de 16 bits con la cabecera simple de 44 bytes
+                byte[] bytes = File.ReadAllBytes(file);
+                int channels = BitConverter.ToInt16(bytes, 22);
+                float[] samples = new float[(bytes.Length - 44) / 2];
+                for (int i = 0; i < samples.Length; i++)
+                {
+                    samples[i] = BitConverter.ToInt16(bytes, 44 + i * 2) / 32768f;
+                }
+
+                AudioClip clip = AudioClip.Create(Path.GetFileNameWithoutExtension(file), samples.Length / channels, channels, BitConverter.ToInt32(bytes, 24), false);
+                clip.SetData(samples, 0);
+                jbl.musicTracks.Add(clip);
+            }
         }
     }
 

@@ -9,5 +9,7 @@ namespace BepInEx
 
     public class ManualLogSource { public void LogInfo(object data) => Console.WriteLine(data); }
 
+    public static class Paths { public static string PluginPath; }
+
     public class BaseUnityPlugin : MonoBehaviour { protected ManualLogSource Logger = new ManualLogSource(); }
 }

@@ -12,6 +12,7 @@ namespace UnityEngine
     public enum FFTWindow { Rectangular }
     public enum FontStyle { Bold = 1 }
     public enum TextAnchor { MiddleCenter = 4 }
+    public enum PrimitiveType { Cube = 3 }
 
     public struct Vector3
     {
@@ -82,12 +83,26 @@ namespace UnityEngine
             target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(target, null);
     }
 
-    public class Object { public string name; }
+    public class Object
+    {
+        public string name;
+        public static void DontDestroyOnLoad(Object target) { } // no scenes here to unload
+    }
 
     public class GameObject : Object
     {
         public Transform transform;
         internal List<Component> components = new List<Component>();
+        public GameObject(string name) { this.name = name; transform = AddComponent<Transform>(); }
+        public static GameObject CreatePrimitive(PrimitiveType type) => new GameObject(type.ToString());
+
+        public T AddComponent<T>() where T : Component, new()
+        {
+            T component = new T { gameObject = this };
+            components.Add(component);
+            PlayerLoop.Call(component, "Awake");
+            return component;
+        }
     }
 
     public class Component : Object
