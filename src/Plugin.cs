@@ -13,7 +13,7 @@ namespace JBLMod
         {
             Logger.LogInfo("¡El Mod JBL Multi-Canción de Teldaza está listo!");
 
-            // Creamos el altavoz: un cubo (aún sin modelo) que sobrevive a los cambios de escena
+            // Creamos el altavoz: un cubo (aún sin modelo) que sobrevive a las escenas
             GameObject speaker = GameObject.CreatePrimitive(PrimitiveType.Cube);
             speaker.name = "JBL Speaker";
             DontDestroyOnLoad(speaker);

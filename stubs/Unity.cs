@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine, the game's host: only the members the mod calls. It draws and
-// plays nothing; PlayerLoop.Frame runs one frame, and GUI.labels keeps the text that it showed.
+// Stand-in for the Unity engine: only what the mod calls. It draws and plays nothing;
+// PlayerLoop.Frame runs a frame, GUI.labels keeps the frame's text.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,11 +23,7 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static float Distance(Vector3 a, Vector3 b) =>
             (float)Math.Sqrt(Math.Pow(a.x - b.x, 2) + Math.Pow(a.y - b.y, 2) + Math.Pow(a.z - b.z, 2));
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Math.Max(0, Math.Min(1, t));
-            return a * (1 - t) + b * t;
-        }
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b + a * -1) * Math.Max(0, Math.Min(1, t));
     }
 
     public struct Color { public static Color white, black; }
@@ -57,11 +53,7 @@ namespace UnityEngine
     public static class Screen { public static int width = 1920, height = 1080; }
     public static class Time { public static float deltaTime; }
 
-    public static class Input
-    {
-        public static KeyCode pressed;
-        public static bool GetKeyDown(KeyCode key) => key == pressed;
-    }
+    public static class Input { public static KeyCode pressed; public static bool GetKeyDown(KeyCode key) => key == pressed; }
 
     public static class PlayerLoop
     {
@@ -86,15 +78,17 @@ namespace UnityEngine
     public class Object
     {
         public string name;
-        public static void DontDestroyOnLoad(Object target) { } // no scenes here to unload
+        public static void DontDestroyOnLoad(Object target) { } // no scenes
     }
 
     public class GameObject : Object
     {
         public Transform transform;
         internal List<Component> components = new List<Component>();
-        public GameObject(string name) { this.name = name; transform = AddComponent<Transform>(); }
+        static List<GameObject> all = new List<GameObject>();
+        public GameObject(string name) { this.name = name; transform = AddComponent<Transform>(); all.Add(this); }
         public static GameObject CreatePrimitive(PrimitiveType type) => new GameObject(type.ToString());
+        public static GameObject Find(string name) => all.Find(o => o.name == name);
 
         public T AddComponent<T>() where T : Component, new()
         {
@@ -131,7 +125,6 @@ namespace UnityEngine
         public bool isPlaying;
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        // Every bin gets the clip's level, so a louder song swells the speaker more.
         public void GetSpectrumData(float[] samples, int channel, FFTWindow window)
         {
             for (int i = 0; i < samples.Length; i++) samples[i] = clip.level;
