@@ -151,21 +151,21 @@ namespace JBLMod
         {
             if (messageTimer > 0)
             {
-                GUIStyle fontStyle = new GUIStyle();
-                fontStyle.fontSize = 40; 
-                fontStyle.normal.textColor = Color.white;
-                fontStyle.fontStyle = FontStyle.Bold;
-                fontStyle.alignment = TextAnchor.MiddleCenter;
+                GUIStyle textStyle = new GUIStyle();
+                textStyle.fontSize = 40; 
+                textStyle.normal.textColor = Color.white;
+                textStyle.fontStyle = FontStyle.Bold;
+                textStyle.alignment = TextAnchor.MiddleCenter;
 
                 // This centres a 400 by 200 box on the screen.
                 float centerX = Screen.width / 2 - 200;
                 float centerY = Screen.height / 2 - 100;
 
-                GUIStyle shadowStyle = new GUIStyle(fontStyle);
+                GUIStyle shadowStyle = new GUIStyle(textStyle);
                 shadowStyle.normal.textColor = Color.black;
                 // The shadow goes first and 2 pixels down-right, so the white text draws over it.
                 GUI.Label(new Rect(centerX + 2, centerY + 2, 400, 200), screenMessage, shadowStyle);
-                GUI.Label(new Rect(centerX, centerY, 400, 200), screenMessage, fontStyle);
+                GUI.Label(new Rect(centerX, centerY, 400, 200), screenMessage, textStyle);
             }
         }
     }
