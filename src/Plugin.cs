@@ -158,14 +158,14 @@ namespace JBLMod
                 textStyle.alignment = TextAnchor.MiddleCenter;
 
                 // This centres a 400 by 200 box on the screen.
-                float centerX = Screen.width / 2 - 200;
-                float centerY = Screen.height / 2 - 100;
+                float boxLeft = Screen.width / 2 - 200;
+                float boxTop = Screen.height / 2 - 100;
 
                 GUIStyle shadowStyle = new GUIStyle(textStyle);
                 shadowStyle.normal.textColor = Color.black;
                 // The shadow goes first and 2 pixels down-right, so the white text draws over it.
-                GUI.Label(new Rect(centerX + 2, centerY + 2, 400, 200), screenMessage, shadowStyle);
-                GUI.Label(new Rect(centerX, centerY, 400, 200), screenMessage, textStyle);
+                GUI.Label(new Rect(boxLeft + 2, boxTop + 2, 400, 200), screenMessage, shadowStyle);
+                GUI.Label(new Rect(boxLeft, boxTop, 400, 200), screenMessage, textStyle);
             }
         }
     }
